@@ -1,0 +1,31 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class MasterPoints : MonoBehaviour {
+
+	public int masterPoints;
+	public Text display;
+	public Button startBtn;
+	// Use this for initialization
+	void Start () {
+
+		masterPoints = PlayerPrefs.GetInt("Level")-9;
+		if(masterPoints<0){
+			masterPoints=0;
+		}
+		masterPoints+=PlayerPrefs.GetInt("bonuspoints")-PlayerPrefs.GetInt("pointsspent");
+		if(masterPoints<0){
+			masterPoints=0;
+		}
+		if(masterPoints==0){
+			startBtn.interactable=false;
+		}
+		display.text=masterPoints.ToString();
+	
+	}
+	
+	public void UpdateText () {
+
+		Start();
+	}
+}
