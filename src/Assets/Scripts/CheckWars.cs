@@ -579,7 +579,7 @@ public class CheckWars : MonoBehaviour {
 		Analytics.CustomEvent ("gameWon", new Dictionary<string, object>
                        {
                        });
-		peaceImg.GetComponent<PeacePanel> ().ShowResults (theWorld [playerID].name, theWorld[playerID].difficulty, s, popscore, losses, enemies, cm, playerScore);
+		peaceImg.GetComponent<PeacePanel> ().ShowResults (theWorld [playerID].name, theWorld[playerID].difficulty, s, popscore, losses, enemies, (int)cm, playerScore);
 		gameWon = true;
 
 		ResetStuff();

@@ -28,4 +28,12 @@ public class MasterPoints : MonoBehaviour {
 
 		Start();
 	}
+
+	public void StartMaster () {
+		if(masterPoints>0){
+			PlayerPrefs.SetInt("pointsspent",PlayerPrefs.GetInt("pointsspent")+1);
+			GameObject.Find("ScenarioScreen").GetComponent<ScenarioWindow>().StartScenario();
+			PlayerPrefs.SetInt("masterSc",1);
+		}
+	}
 }

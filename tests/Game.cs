@@ -1,0 +1,59 @@
+// Test helper: a fresh $HOME for persistentDataPath, seeded Random, and a scene built by the example's own code.
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using UnityEngine.UI;
+
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+public static class Game {
+
+	public static void Fresh(int seed = 1) {
+		string home = Path.Combine(Path.GetTempPath(), "worldpeace-tests", Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(home);
+		Environment.SetEnvironmentVariable("HOME", home);
+		UnityEngine.Random.InitState(seed);
+		Engine.SceneLoader = Scenes.Load;
+	}
+
+	public static void Load(string scene) {
+		Engine.LoadScene(scene);
+		Engine.Frame();
+	}
+
+	public static GameObject Find(string name) { return GameObject.Find(name); }
+
+	public static void Click(string obj, string method, object arg = null) {
+		GameObject.Find(obj).SendMessage(method, arg);
+		Engine.Frame();
+	}
+
+	public static string Text(string name) { return GameObject.Find(name).GetComponent<Text>().text; }
+
+	public static CheckWars World { get { return Find("Countries").GetComponent<CheckWars>(); } }
+
+	public static Country Country(string name) { return Find(name).GetComponent<Country>(); }
+
+	public static T Field<T>(object o, string name) {
+		return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
+	}
+
+	public static void SetField(object o, string name, object value) {
+		o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);
+	}
+
+	// Opens the map with a country picked and the simulation running, as the player starts it.
+	public static void Play(string country, int scenario = -1, bool tutorialSeen = true) {
+		PlayerPrefs.SetInt("intro", 1);
+		PlayerPrefs.SetInt("tutorial", tutorialSeen ? 1 : 0);
+		PlayerPrefs.SetInt("scenario", scenario);
+		Load("WorldMap");
+		Engine.Run(0.2f);
+		Click("Countries", "StartGame");
+		Click(country, "ShowInfo");
+		Click("Countries", "CountrySelected");
+		Engine.Run(0.6f);
+	}
+}
