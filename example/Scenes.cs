@@ -6,20 +6,20 @@ using UnityEngine.UI;
 
 public static class Scenes {
 
-	// Each country's rough place on the map: longitude, latitude, width and height.
+	// Each country's place on the map, longitude and latitude, and its rough size in map pixels.
 	static readonly Dictionary<string, float[]> geography = new Dictionary<string, float[]> {
-		{"Germany", new float[] {10, 51, 40, 40}}, {"USA", new float[] {-98, 39, 150, 80}},
-		{"France", new float[] {2, 47, 40, 40}}, {"United Kingdom", new float[] {-2, 54, 25, 35}},
-		{"Poland", new float[] {19, 52, 30, 30}}, {"Ukraine", new float[] {31, 49, 40, 30}},
-		{"Russia", new float[] {45, 57, 250, 90}}, {"China", new float[] {104, 35, 120, 90}},
-		{"North Korea", new float[] {127, 40, 15, 15}}, {"South Korea", new float[] {128, 36, 12, 15}},
-		{"Japan", new float[] {138, 36, 20, 40}}, {"India", new float[] {79, 22, 80, 80}},
-		{"Pakistan", new float[] {70, 30, 35, 35}}, {"Iran", new float[] {53, 32, 50, 40}},
-		{"Iraq", new float[] {44, 33, 30, 30}}, {"Israel", new float[] {35, 31, 8, 12}},
-		{"Egypt", new float[] {30, 27, 40, 40}}, {"Saudi Arabia", new float[] {45, 24, 60, 50}},
-		{"Brazil", new float[] {-52, -10, 120, 110}}, {"Mexico", new float[] {-102, 23, 70, 40}},
-		{"Canada", new float[] {-100, 58, 150, 80}}, {"Nigeria", new float[] {8, 9, 35, 35}},
-		{"South Africa", new float[] {25, -29, 40, 35}}, {"Australia", new float[] {134, -25, 120, 90}},
+		{"Germany", new float[] {10, 51, 72, 64}}, {"USA", new float[] {-98, 39, 464, 200}},
+		{"France", new float[] {2, 47, 80, 72}}, {"United Kingdom", new float[] {-2, 54, 64, 80}},
+		{"Poland", new float[] {19, 52, 80, 48}}, {"Ukraine", new float[] {31, 49, 144, 64}},
+		{"Russia", new float[] {45, 57, 1200, 320}}, {"China", new float[] {104, 35, 480, 280}},
+		{"North Korea", new float[] {127, 40, 32, 40}}, {"South Korea", new float[] {128, 36, 24, 32}},
+		{"Japan", new float[] {138, 36, 80, 120}}, {"India", new float[] {79, 22, 240, 240}},
+		{"Pakistan", new float[] {70, 30, 120, 120}}, {"Iran", new float[] {53, 32, 160, 120}},
+		{"Iraq", new float[] {44, 33, 80, 80}}, {"Israel", new float[] {35, 31, 16, 32}},
+		{"Egypt", new float[] {30, 27, 96, 80}}, {"Saudi Arabia", new float[] {45, 24, 160, 144}},
+		{"Brazil", new float[] {-52, -10, 320, 320}}, {"Mexico", new float[] {-102, 23, 240, 144}},
+		{"Canada", new float[] {-100, 58, 640, 240}}, {"Nigeria", new float[] {8, 9, 96, 80}},
+		{"South Africa", new float[] {25, -29, 120, 96}}, {"Australia", new float[] {134, -25, 320, 240}},
 	};
 
 	static readonly string[] policies = {
@@ -110,7 +110,7 @@ public static class Scenes {
 			string name = grid[0, id + 1];
 			float[] geo = geography[name];
 			GameObject c = Make(name, countries);
-			c.transform.position = new Vector3(geo[0] * 3, geo[1] * 3, 0);
+			c.transform.position = new Vector3(geo[0] * 2, geo[1] * 2, 0);
 			((RectTransform)c.transform).sizeDelta = new Vector2(geo[2], geo[3]);
 			Press("Button", c);
 			Country country = c.AddComponent<Country>();
