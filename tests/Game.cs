@@ -25,6 +25,25 @@ public static class Game {
 
 	public static GameObject Find(string name) { return GameObject.Find(name); }
 
+	// A scene root that is inactive, which GameObject.Find does not see.
+	public static GameObject Inactive(string name) {
+		var roots = (System.Collections.Generic.List<GameObject>)typeof(Engine).GetField("roots", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+		return roots.First(r => r.name == name);
+	}
+
+	// What the scripts write to standard error (OpenURL, ExternalEval) while the action runs.
+	public static string Stderr(Action action) {
+		var captured = new StringWriter();
+		TextWriter error = Console.Error;
+		Console.SetError(captured);
+		try {
+			action();
+		} finally {
+			Console.SetError(error);
+		}
+		return captured.ToString();
+	}
+
 	public static void Click(string obj, string method, object arg = null) {
 		GameObject.Find(obj).SendMessage(method, arg);
 		Engine.Frame();
