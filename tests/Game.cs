@@ -63,13 +63,18 @@ public static class Game {
 		o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(o, value);
 	}
 
-	// Opens the map with a country picked and the simulation running, as the player starts it.
-	public static void Play(string country, int scenario = -1, bool tutorialSeen = true) {
+	// Opens the map on a later start, as the intro shows it.
+	public static void OpenMap(int scenario = -1) {
 		PlayerPrefs.SetInt("intro", 1);
-		PlayerPrefs.SetInt("tutorial", tutorialSeen ? 1 : 0);
 		PlayerPrefs.SetInt("scenario", scenario);
 		Load("WorldMap");
 		Engine.Run(0.2f);
+	}
+
+	// Opens the map with a country picked and the simulation running, as the player starts it.
+	public static void Play(string country, int scenario = -1) {
+		PlayerPrefs.SetInt("tutorial", 1);
+		OpenMap(scenario);
 		Click("Countries", "StartGame");
 		Click(country, "ShowInfo");
 		Click("Countries", "CountrySelected");

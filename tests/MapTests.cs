@@ -28,9 +28,7 @@ public class MapTests {
 	[Fact]
 	public void LookingAtACountryShowsItsFiguresAndAgainClosesIt() {
 		Game.Fresh();
-		PlayerPrefs.SetInt("intro", 1);
-		Game.Load("WorldMap");
-		Engine.Run(0.2f);
+		Game.OpenMap();
 		Game.Click("Countries", "StartGame");
 		Game.Click("Germany", "ShowInfo");
 		Assert.Contains("Name: Germany\nPopulation: 83,000,000\n", Game.Text("Figures"));
@@ -43,9 +41,7 @@ public class MapTests {
 	[Fact]
 	public void PickingACountryOnAFirstGameShowsHelpThenStartsTheSimulation() {
 		Game.Fresh();
-		PlayerPrefs.SetInt("intro", 1);
-		Game.Load("WorldMap");
-		Engine.Run(0.2f);
+		Game.OpenMap();
 		Assert.NotNull(Game.Find("Intro"));
 		Game.Click("Countries", "StartGame");
 		Assert.Null(Game.Find("Intro"));

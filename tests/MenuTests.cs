@@ -140,8 +140,7 @@ public class MenuTests {
 	[Fact]
 	public void TheMapCameraPansByDragAndZoomsByPinch() {
 		Game.Fresh();
-		PlayerPrefs.SetInt("intro", 1);
-		Game.Load("WorldMap");
+		Game.OpenMap();
 		Transform camera = Game.Find("Main Camera").transform;
 		UnityEngine.Input.SetMouse(new Vector3(500, 500, 0), true);
 		Engine.Frame();
@@ -165,9 +164,7 @@ public class MenuTests {
 	[Fact]
 	public void SmallHelpersCloseWindowsRemoveEffectsFitWindowsAndOpenLinks() {
 		Game.Fresh();
-		PlayerPrefs.SetInt("intro", 1);
-		Game.Load("WorldMap");
-		Engine.Run(0.2f);
+		Game.OpenMap();
 		Game.Click("Countries", "StartGame");
 		Game.Click("Germany", "ShowInfo");
 		Game.Click("Cancel", "CloseMe");

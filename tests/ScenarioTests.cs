@@ -62,11 +62,8 @@ public class ScenarioTests {
 	[Fact]
 	public void NorthKoreaIsASuperpowerFoughtWithAlliesAndTheH2OBomb() {
 		Game.Fresh();
-		PlayerPrefs.SetInt("intro", 1);
 		PlayerPrefs.SetInt("tutorial", 1);
-		PlayerPrefs.SetInt("scenario", 1);
-		Game.Load("WorldMap");
-		Engine.Run(0.2f);
+		Game.OpenMap(1);
 		Game.Click("Countries", "StartGame");
 		Game.Click("North Korea", "ShowInfo");
 		Assert.False(Game.Find("Select Country").GetComponent<Button>().interactable);
