@@ -78,6 +78,7 @@ public class MapTests {
 		Assert.NotEqual(date, Game.Text("Year"));
 		Assert.NotEqual(people, Game.World.theWorld.Sum(c => c.people));
 		Assert.StartsWith("World Population: ", Game.Text("Population"));
+		Assert.True(int.Parse(Game.Text("Influence")) > 200);
 	}
 
 	[Fact]
@@ -103,6 +104,39 @@ public class MapTests {
 		poland.people = 0;
 		Engine.Run(0.2f);
 		Assert.Null(Game.Find("Line"));
+	}
+
+	[Fact]
+	public void CivilWarTerrorNukesAndHelpHappenWhenTheirConditionsHold() {
+		Game.Fresh(5);
+		Game.Play("Germany");
+		Country terrorist = Game.Country("Nigeria"), nuker = Game.Country("USA"), poor = Game.Country("Iraq"), unstable = Game.Country("Egypt");
+		float[,] relations = Game.Field<float[,]>(Game.World, "relations");
+		string[] events = { " descends into Civil War.", " launched a Terrorist Attack on ", " launched a Nuclear Attack on ", " send humanitary support to " };
+		var seen = new System.Collections.Generic.HashSet<int>();
+		for (int round = 0; round < 6000 && seen.Count < 4; round++) {
+			terrorist.power = 1;
+			terrorist.aggro = 10;
+			nuker.power = 200;
+			nuker.aggro = 12;
+			foreach (Country c in Game.World.theWorld) {
+				relations[terrorist.ID, c.ID] = -2;
+				relations[nuker.ID, c.ID] = c == unstable ? 0 : -2;
+				relations[c.ID, poor.ID] = 0;
+				if (c != poor && c != terrorist) c.wealth = 200;
+			}
+			poor.wealth = 1;
+			poor.infrastruct = 1;
+			unstable.stability = 0;
+			Engine.Run(0.1f);
+			foreach (Text t in Game.World.scrollTextObj.GetComponent<ScrollText>().logTexts) {
+				for (int e = 0; e < 4; e++) {
+					if (t.text.Contains(events[e])) seen.Add(e);
+				}
+			}
+		}
+		Assert.Equal(4, seen.Count);
+		Assert.True(Game.World.theWorld.Any(c => c.terror > 0));
 	}
 
 	[Fact]
