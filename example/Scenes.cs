@@ -285,7 +285,7 @@ public static class Scenes {
 		scenarios.price = Label("Price", scenarios.scInfo);
 		scenarios.buyButton = Press("BuyButton", scenarios.scInfo, "Buy").gameObject;
 		scenarios.buyButton.AddComponent<BuyScenario>();
-		scenarios.startButton = Press("StartButton", scenarios.scInfo, "Start").gameObject;
+		scenarios.startButton = Press("StartButton", scenarios.scInfo, "Start", false).gameObject;
 		scenarios.masterButton = Press("MasterButton", scenarios.scInfo, "Play with a master point").gameObject;
 		scenarios.masterPoints = Make("MasterPoints", scenarios.scInfo);
 		MasterPoints master = scenarios.masterPoints.AddComponent<MasterPoints>();

@@ -88,6 +88,8 @@ public class MenuTests {
 		Assert.False(Game.Find("MasterButton").GetComponent<Button>().interactable);
 		Game.Click("BuyButton", "Buy");
 		Assert.Null(Game.Find("StartButton"));
+		Game.Click("ScenarioScreen", "StartScenario");
+		Assert.Null(Game.Find("Countries"));
 		Game.Click("MasterPoints", "StartMaster");
 		Assert.Null(Game.Find("Countries"));
 		SoomlaStore.CompletePurchase("sc1");

@@ -32,7 +32,8 @@ public class MasterPoints : MonoBehaviour {
 	public void StartMaster () {
 		if(masterPoints>0){
 			PlayerPrefs.SetInt("pointsspent",PlayerPrefs.GetInt("pointsspent")+1);
-			GameObject.Find("ScenarioScreen").GetComponent<ScenarioWindow>().StartScenario();
+			PlayerPrefs.SetInt("scenario",GameObject.Find("ScenarioScreen").GetComponent<ScenarioWindow>().lastID);
+			GameObject.Find("MainMenu").GetComponent<MainMenu>().StartGame();
 			PlayerPrefs.SetInt("masterSc",1);
 		}
 	}
