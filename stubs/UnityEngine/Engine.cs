@@ -67,7 +67,7 @@ namespace UnityEngine {
 			foreach (MonoBehaviour b in Behaviours()) Call(b, message, value);
 		}
 
-		static bool Alive(MonoBehaviour b) { return b.enabled && b.gameObject.activeInHierarchy; }
+		static bool Alive(MonoBehaviour b) { return b.gameObject.activeInHierarchy; }
 
 		static MonoBehaviour[] Behaviours() {
 			var found = new List<MonoBehaviour>();

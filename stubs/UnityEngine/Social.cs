@@ -6,7 +6,6 @@ namespace UnityEngine.SocialPlatforms {
 
 	public class Local {
 		public Local localUser { get { return this; } }
-		public bool authenticated { get { return false; } }
 		public void Authenticate(Action<bool> callback) { callback(false); }
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback) { callback(false); }
 		public void ReportScore(long score, string board, Action<bool> callback) { callback(false); }
