@@ -136,7 +136,7 @@ public class MapTests {
 			}
 		}
 		Assert.Equal(4, seen.Count);
-		Assert.True(Game.World.theWorld.Any(c => c.terror > 0));
+		Assert.Contains(Game.World.theWorld, c => c.terror > 0);
 	}
 
 	[Fact]

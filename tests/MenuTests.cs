@@ -85,6 +85,7 @@ public class MenuTests {
 		Game.Click("Scenario1", "Clicked");
 		Assert.Equal("Kim Jong's Nuclear Mayhem", Game.Text("ScenarioTitle"));
 		Assert.Equal("Price: 1.99", Game.Text("Price"));
+		Assert.Equal(1, Game.Find("BuyButton").GetComponent<BuyScenario>().id);
 		Assert.False(Game.Find("MasterButton").GetComponent<Button>().interactable);
 		Game.Click("BuyButton", "Buy");
 		Assert.Null(Game.Find("StartButton"));

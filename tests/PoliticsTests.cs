@@ -160,6 +160,13 @@ public class PoliticsTests {
 		Text[] rows = Game.Find("RelationPanel").GetComponentsInChildren<Text>();
 		Assert.Equal(24, rows.Length);
 		Assert.Equal("France: 3.50", rows[2].text);
+		Vector3 camera = Game.Find("Main Camera").transform.position;
+		UnityEngine.Input.SetMouse(new Vector3(500, 500, 0), true);
+		Engine.Frame();
+		UnityEngine.Input.SetMouse(new Vector3(520, 500, 0), true);
+		Engine.Frame();
+		UnityEngine.Input.SetMouse(new Vector3(520, 500, 0), false);
+		Assert.Equal(camera, Game.Find("Main Camera").transform.position);
 		Game.Click("Countries", "ShowRelationPanel");
 		Assert.Null(Game.Find("Relations"));
 
