@@ -55,6 +55,9 @@ public static class Game {
 
 	public static Country Country(string name) { return Find(name).GetComponent<Country>(); }
 
+	// The news log, newest first.
+	public static string[] News { get { return World.scrollTextObj.GetComponent<ScrollText>().logTexts.Select(t => t.text).ToArray(); } }
+
 	public static T Field<T>(object o, string name) {
 		return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(o);
 	}

@@ -129,9 +129,9 @@ public class MapTests {
 			poor.infrastruct = 1;
 			unstable.stability = 0;
 			Engine.Run(0.1f);
-			foreach (Text t in Game.World.scrollTextObj.GetComponent<ScrollText>().logTexts) {
+			foreach (string news in Game.News) {
 				for (int e = 0; e < 4; e++) {
-					if (t.text.Contains(events[e])) seen.Add(e);
+					if (news.Contains(events[e])) seen.Add(e);
 				}
 			}
 		}
@@ -148,10 +148,10 @@ public class MapTests {
 		Game.Field<float[,]>(Game.World, "relations")[russia.ID, poland.ID] = 4f;
 		Game.Click("Countries", "ShowNewsLog");
 		Engine.Run(0.2f);
-		Assert.Contains(Game.World.newsLogPanel.GetComponentsInChildren<Text>(), t => t.text == "Russia and Poland sign a preace treaty.");
+		Assert.Contains("Russia and Poland sign a preace treaty.", Game.News);
 		poland.people = 0;
 		Engine.Run(0.2f);
-		Assert.Equal("Poland was defeated.", Game.World.newsLogPanel.GetComponentsInChildren<Text>()[0].text);
+		Assert.Equal("Poland was defeated.", Game.News[0]);
 		Assert.Equal(0.25f, poland.GetComponentInChildren<Button>().colors.normalColor.r);
 	}
 

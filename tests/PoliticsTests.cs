@@ -8,8 +8,6 @@ public class PoliticsTests {
 
 	static float Influence { get { return Game.Field<float>(Game.World, "precisePolitics"); } }
 
-	static string[] News { get { return Game.World.scrollTextObj.GetComponent<ScrollText>().logTexts.Select(t => t.text).ToArray(); } }
-
 	[Fact]
 	public void PoliciesOnYourOwnCountryChangeItsFiguresAndCostInfluence() {
 		Game.Fresh();
@@ -22,7 +20,7 @@ public class PoliticsTests {
 		Assert.Equal(power + 30f, germany.power);
 		Assert.Equal(300, germany.powerPolitics);
 		Assert.Equal(before - 150f, Influence);
-		Assert.Equal("Germany increased military efforts to support armed forces.", News[0]);
+		Assert.Equal("Germany increased military efforts to support armed forces.", Game.News[0]);
 		Game.World.ActivatePolitic(0);
 		Assert.Equal(1000, germany.birthBonus);
 		Game.World.ActivatePolitic(2);
@@ -76,7 +74,7 @@ public class PoliticsTests {
 		Game.Click("France", "ShowInfo");
 		Assert.Contains(france, germany.attackedCountries);
 		Assert.Null(Game.Find("SelectTarget"));
-		Assert.Contains("Germany declares war on France.", News);
+		Assert.Contains("Germany declares war on France.", Game.News);
 		Assert.Equal(50, Game.Field<int>(Game.World, "warCooldown"));
 		Assert.Equal(75, Game.Field<int>(Game.World, "warCDBase"));
 

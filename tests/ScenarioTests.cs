@@ -6,8 +6,6 @@ using Xunit;
 
 public class ScenarioTests {
 
-	static string[] News { get { return Game.World.scrollTextObj.GetComponent<ScrollText>().logTexts.Select(t => t.text).ToArray(); } }
-
 	[Fact]
 	public void EachScenarioHasItsIntroAndItsOwnPolicies() {
 		string[] intros = { "Spread the zombie plague", "Find allies with diplomacy", "To conquer a country", "Give your country a name", "This is the Almighty Sandbox" };
@@ -37,12 +35,12 @@ public class ScenarioTests {
 		Assert.False(Game.World.zombiePolitic.activeSelf);
 		france.zombies = 300000;
 		Engine.Run(60f);
-		Assert.Contains(News, n => n.StartsWith("First sightings of zombies in "));
+		Assert.Contains(Game.News, n => n.StartsWith("First sightings of zombies in "));
 		Assert.True(Game.World.theWorld.Count(c => c.zombies > 0) > 1);
 
 		Game.SetField(Game.World, "newInfection", 9999);
 		Engine.Run(0.1f);
-		Assert.StartsWith("Conspiracy theorists claim that a virus escaped in ", News[0]);
+		Assert.StartsWith("Conspiracy theorists claim that a virus escaped in ", Game.News[0]);
 
 		Game.World.ActivatePolitic(25);
 		germany.zombies = 5000;
@@ -79,12 +77,12 @@ public class ScenarioTests {
 		Game.World.ActivatePolitic(7);
 		Game.Country("France").ShowInfo();
 		Assert.Contains(Game.Country("France"), germany.militaryAlliance);
-		Assert.Equal("France joined Germany in a military alliance.", News[0]);
+		Assert.Equal("France joined Germany in a military alliance.", Game.News[0]);
 		Engine.Run(0.1f);
 		Assert.True(germany.power > germany.basePower);
 		Game.World.ActivatePolitic(7);
 		korea.ShowInfo();
-		Assert.Equal("Kim Jong refuses to receive diplomats from Germany.", News[0]);
+		Assert.Equal("Kim Jong refuses to receive diplomats from Germany.", Game.News[0]);
 
 		long people = korea.people;
 		Game.World.ActivatePolitic(20);
@@ -102,7 +100,7 @@ public class ScenarioTests {
 		int ai = Game.Field<int>(world, "AIID");
 		Assert.Contains(ai, new[] {1, 7});
 		Assert.True(world.theWorld[ai].AIMainCountry);
-		Assert.EndsWith(" proclaims to form a new empire.", News[0]);
+		Assert.EndsWith(" proclaims to form a new empire.", Game.News[0]);
 		Engine.Run(0.1f);
 		Assert.StartsWith("Enemy's Empire: ", Game.Text("Population"));
 
@@ -123,7 +121,7 @@ public class ScenarioTests {
 		Engine.Run(0.1f);
 		Assert.Equal(1, france.conquered);
 		Assert.Contains(france, germany.militaryAlliance);
-		Assert.Contains("Germany conquered France.", News);
+		Assert.Contains("Germany conquered France.", Game.News);
 		Engine.Run(0.1f);
 		long empire = long.Parse(Game.Text("CountPop").Substring("Your Empire: ".Length), System.Globalization.NumberStyles.AllowThousands);
 		Assert.InRange(empire - germany.people - france.people, -100000, 100000);
@@ -148,7 +146,7 @@ public class ScenarioTests {
 		Engine.Run(1f);
 		Game.World.currentYear = System.DateTime.Now.Year + 91;
 		Engine.Run(0.1f);
-		Assert.Contains("The world starts to see the new Empire of Atlantis as a threat.", News);
+		Assert.Contains("The world starts to see the new Empire of Atlantis as a threat.", Game.News);
 		Assert.True(Game.Field<float[,]>(Game.World, "relations")[5, 0] < 0.5f);
 	}
 

@@ -70,15 +70,7 @@ namespace UnityEngine {
 		static bool Alive(MonoBehaviour b) { return b.gameObject.activeInHierarchy; }
 
 		static MonoBehaviour[] Behaviours() {
-			var found = new List<MonoBehaviour>();
-			foreach (GameObject root in roots.ToArray()) Collect(root, found);
-			return found.ToArray();
-		}
-
-		static void Collect(GameObject go, List<MonoBehaviour> found) {
-			if (!go.activeInHierarchy) return;
-			found.AddRange(go.components.OfType<MonoBehaviour>());
-			foreach (Transform child in go.transform.children) Collect(child.gameObject, found);
+			return roots.ToArray().SelectMany(root => root.GetComponentsInChildren<MonoBehaviour>()).ToArray();
 		}
 
 		internal static void Schedule(MonoBehaviour owner, float delay, Action action) {

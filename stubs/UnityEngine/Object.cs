@@ -111,7 +111,7 @@ namespace UnityEngine {
 		}
 
 		GameObject FindActive(string wanted) {
-			if (!active || asset) return null;
+			if (!active) return null;
 			if (name == wanted) return this;
 			foreach (Transform child in transform.children) {
 				GameObject hit = child.gameObject.FindActive(wanted);
