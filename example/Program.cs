@@ -32,7 +32,21 @@ public static class Program {
 		case "click":
 			object arg = null;
 			if (w.Count > 3) arg = int.TryParse(w[3], out int n) ? (object)n : w[3];
-			if (target != null) target.SendMessage(w[2], arg);
+			if (target == null) break;
+			// A button that is not interactable ignores the click; ShowToolTip is the option's pointer-down, which it does not block.
+			Button button = target.GetComponent<Button>();
+			if (button != null && !button.interactable && w[2] != "ShowToolTip") {
+				Console.Error.WriteLine(w[1] + " is not interactable");
+				return;
+			}
+			// A country is clicked on the map: the left button goes down above the bottom band for a frame, then up.
+			if (target.GetComponent<Country>() != null) {
+				Vector3 onMap = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+				UnityEngine.Input.SetMouse(onMap, true);
+				Engine.Frame();
+				UnityEngine.Input.SetMouse(onMap, false);
+			}
+			target.SendMessage(w[2], arg);
 			break;
 		case "type":
 			if (target != null) target.GetComponent<InputField>().text = w[2];
