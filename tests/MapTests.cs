@@ -23,6 +23,15 @@ public class MapTests {
 		Assert.Equal(0.6f, Game.Country("Iraq").GetComponentInChildren<Button>().colors.normalColor.r);
 		Assert.NotNull(Game.Find("Flag2"));
 		Assert.Null(Game.Find("Flag0"));
+
+		System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.CurrentCulture;
+		System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+		try {
+			Game.Load("WorldMap");
+			Assert.Equal(0.2f, Game.Country("Germany").politicModifier);
+		} finally {
+			System.Globalization.CultureInfo.CurrentCulture = culture;
+		}
 	}
 
 	[Fact]
@@ -41,6 +50,7 @@ public class MapTests {
 	[Fact]
 	public void PickingACountryOnAFirstGameShowsHelpThenStartsTheSimulation() {
 		Game.Fresh();
+		PlayerPrefs.SetInt("skill1", 1);
 		Game.OpenMap();
 		Assert.NotNull(Game.Find("Intro"));
 		Game.Click("Countries", "StartGame");
@@ -57,6 +67,17 @@ public class MapTests {
 		Assert.StartsWith("Country Population: ", Game.Text("CountPop"));
 		Assert.Equal(1, PlayerPrefs.GetInt("tutorial"));
 		Assert.Equal(1, PlayerPrefs.GetInt("gamerunning"));
+		Country france = Game.Country("France");
+		Assert.InRange(france.people - france.startPeople, 2900000, 3100000);
+
+		Game.Fresh();
+		Game.OpenMap(2);
+		Game.Click("Countries", "StartGame");
+		Game.Click("Germany", "ShowInfo");
+		Game.Click("Countries", "CountrySelected");
+		Game.Click("Countries", "HelpShown");
+		Engine.Run(0.6f);
+		Assert.Contains(Game.Field<int>(Game.World, "AIID"), new[] {1, 7});
 	}
 
 	[Fact]
@@ -158,6 +179,7 @@ public class MapTests {
 	[Fact]
 	public void YourDownfallEndsTheGameWithARankAndRestartStartsAgain() {
 		Game.Fresh();
+		PlayerPrefs.SetInt("skill1", 1);
 		Game.Play("Germany");
 		Game.Country("Poland").people = 0;
 		Engine.Run(0.2f);
@@ -170,6 +192,10 @@ public class MapTests {
 		Assert.Null(Game.Find("GameOver"));
 		Assert.NotNull(Game.Find("SelectTitle"));
 		Assert.Equal(83000000, Game.Country("Germany").people);
+		Country france = Game.Country("France");
+		Game.Click("France", "ShowInfo");
+		Game.Click("Countries", "CountrySelected");
+		Assert.InRange(france.people - france.startPeople, 2900000, 3100000);
 	}
 
 	[Fact]
@@ -195,6 +221,16 @@ public class MapTests {
 		Assert.Equal("Level: 2", Game.Text("Level"));
 		Game.Click("Peace", "HideResults");
 		Assert.Null(Game.Find("Result0"));
+		Game.Click("Countries", "RestartGame");
+		Game.Click("Germany", "ShowInfo");
+		Game.Click("Countries", "CountrySelected");
+		Engine.Run(0.6f);
+		foreach (Country c in Game.World.theWorld) {
+			c.aggro = 0;
+			c.civilWar = false;
+		}
+		Engine.Run(0.2f);
+		Assert.NotNull(Game.Find("Peace"));
 		Game.Click("Countries", "Continue");
 		Assert.Null(Game.Find("Peace"));
 		Engine.Run(1f);

@@ -93,6 +93,9 @@ public class MenuTests {
 		Assert.Null(Game.Find("Countries"));
 		Game.Click("MasterPoints", "StartMaster");
 		Assert.Null(Game.Find("Countries"));
+		PlayerPrefs.SetInt("bonuspoints", 1);
+		Game.Click("ScenarioScreen", "ShowWindow");
+		Assert.True(Game.Find("MasterButton").GetComponent<Button>().interactable);
 		SoomlaStore.CompletePurchase("sc1");
 		Assert.NotNull(Game.Find("StartButton"));
 		Assert.Null(Game.Find("BuyButton"));

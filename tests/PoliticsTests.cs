@@ -174,6 +174,11 @@ public class PoliticsTests {
 		rows = Game.Find("RelationPanel").GetComponentsInChildren<Text>();
 		Assert.Equal(23, rows.Length);
 		Assert.StartsWith("United Kingdom: ", rows[2].text);
+
+		Game.Click("Countries", "ShowRelationPanel");
+		Game.Country("Poland").people = 0;
+		Game.Click("Countries", "ShowRelationPanel");
+		Assert.Equal(string.Empty, Game.Find("RelationPanel").GetComponentsInChildren<Text>()[22].text);
 	}
 
 	[Fact]

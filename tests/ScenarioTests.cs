@@ -129,6 +129,15 @@ public class ScenarioTests {
 		Game.SetField(world, "AIAttack", 980);
 		Engine.Run(0.1f);
 		Assert.Contains(world.theWorld, c => c.attackedByAI);
+
+		Country poland = Game.Country("Poland");
+		poland.attackedByPlayer = poland.conquerable = true;
+		poland.cpNeeded = 1;
+		world.StartWar(germany, poland);
+		world.StartWar(Game.Country("Russia"), poland);
+		Engine.Run(0.1f);
+		Assert.Equal(1, poland.conquered);
+		Assert.DoesNotContain(germany, poland.attackingCountries);
 	}
 
 	[Fact]

@@ -2,6 +2,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using System.Collections;
+using System.Globalization;
 
 
 public class Country : MonoBehaviour {
@@ -128,30 +129,30 @@ public class Country : MonoBehaviour {
 		csvGrid = theCSV.SplitCsvGrid (balancing.text);
 
 		name = csvGrid[0, ID+1];
-		startPower = float.Parse(csvGrid[1, ID+1]);
+		startPower = float.Parse(csvGrid[1, ID+1], CultureInfo.InvariantCulture);
 		power = startPower;
-		powerTrend = float.Parse(csvGrid[2, ID+1]);
+		powerTrend = float.Parse(csvGrid[2, ID+1], CultureInfo.InvariantCulture);
 		powerTarget = startPower;
 		basePower = power;
-		startStability = float.Parse(csvGrid[3, ID+1]);
+		startStability = float.Parse(csvGrid[3, ID+1], CultureInfo.InvariantCulture);
 		stability = startStability;
-		stabilityTrend = float.Parse(csvGrid[4, ID+1]);
-		startWealth = float.Parse(csvGrid[5, ID+1]);
+		stabilityTrend = float.Parse(csvGrid[4, ID+1], CultureInfo.InvariantCulture);
+		startWealth = float.Parse(csvGrid[5, ID+1], CultureInfo.InvariantCulture);
 		wealth = startWealth;
-		wealthTrend = float.Parse(csvGrid[6, ID+1]);
-		startAggro = float.Parse(csvGrid[7, ID+1]);
+		wealthTrend = float.Parse(csvGrid[6, ID+1], CultureInfo.InvariantCulture);
+		startAggro = float.Parse(csvGrid[7, ID+1], CultureInfo.InvariantCulture);
 		aggro = startAggro;
-		aggroTrend = float.Parse(csvGrid[8, ID+1]);
-		startHappiness = float.Parse(csvGrid[9, ID+1]);
-		happinessTrend = float.Parse(csvGrid[10, ID+1]);
-		startDist = float.Parse(csvGrid[11, ID+1]);
+		aggroTrend = float.Parse(csvGrid[8, ID+1], CultureInfo.InvariantCulture);
+		startHappiness = float.Parse(csvGrid[9, ID+1], CultureInfo.InvariantCulture);
+		happinessTrend = float.Parse(csvGrid[10, ID+1], CultureInfo.InvariantCulture);
+		startDist = float.Parse(csvGrid[11, ID+1], CultureInfo.InvariantCulture);
 		wealthdist = startDist;
 		people = int.Parse(csvGrid[13, ID+1]);
 		startPeople = people;
 		birthRate = Mathf.RoundToInt(people * Random.Range (-.00001f, .00001f));
-		startInfr = float.Parse(csvGrid[15, ID+1]);
-		infraTrend = float.Parse(csvGrid[16, ID+1]);
-		terrainDef = float.Parse(csvGrid[17, ID+1]);
+		startInfr = float.Parse(csvGrid[15, ID+1], CultureInfo.InvariantCulture);
+		infraTrend = float.Parse(csvGrid[16, ID+1], CultureInfo.InvariantCulture);
+		terrainDef = float.Parse(csvGrid[17, ID+1], CultureInfo.InvariantCulture);
 		difficulty = csvGrid [18, ID + 1];
 
 		if (scenario == 1) {
@@ -159,7 +160,7 @@ public class Country : MonoBehaviour {
 				difficulty = "MEDIUM";
 			}
 		}
-		politicModifier = float.Parse (csvGrid [19, ID + 1]);
+		politicModifier = float.Parse (csvGrid [19, ID + 1], CultureInfo.InvariantCulture);
 
 		infrastruct = startInfr;
 		targetInfr = startInfr;
@@ -191,6 +192,7 @@ public class Country : MonoBehaviour {
 	}
 	public void RestartCountry()
 	{
+		CheckWars.SelectedEvent -= PlayerCountry;
 		Start ();
 	}
 	private void PlayerCountry()

@@ -25,6 +25,9 @@ public class AddCountryRelations : MonoBehaviour {
 				r++;
 			}
 		}
+		for (; r < rows.Count; r++) {
+			rows[r].text = string.Empty;
+		}
 	}
 
 	public void ReInit() {

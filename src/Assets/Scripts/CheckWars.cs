@@ -217,6 +217,7 @@ public class CheckWars : MonoBehaviour {
 			targetAction = 0;
 		}
 		gameOver = false;
+		gameWon = false;
 		riskOfWar = false;
 		relShown = false;
 		currentRank = 0;
@@ -678,6 +679,7 @@ public class CheckWars : MonoBehaviour {
 
 			for (int i = 0; i < theWorld.Length; i++) {
 
+				toDelete.Clear();
 				foreach (Country attacker in theWorld[i].attackingCountries) {
 					
 					float powerFactor = Mathf.Min( Mathf.Pow(attacker.power / (theWorld[i].power+1.0f),0.8f) , 2.0f );
@@ -710,8 +712,6 @@ public class CheckWars : MonoBehaviour {
 
 					attacker.power -= 0.05f * (theWorld[i].power/(attacker.power+1.0f));
 					attacker.power = Mathf.Max(attacker.power, 0.0f);
-
-					toDelete.Clear();
 
 					if (scenario == 2 && theWorld[i].attackedByPlayer && attacker.ID == playerID && theWorld[i].conquerable) {
 						theWorld[i].conquestPointsPlayer += 1;
@@ -881,7 +881,7 @@ public class CheckWars : MonoBehaviour {
 								relations [i, e] += Random.Range (-0.01f, 0.015f);
 
 								// difficulty worsens relations with the player
-								if (i == playerID || e == playerID && Random.Range (0, 15) == 5) {
+								if ((i == playerID || e == playerID) && Random.Range (0, 15) == 5) {
 									relations [i, e] -= difModifier * 0.025f;
 
 									if (relations [i, e] < -3.0f) {
@@ -1325,7 +1325,9 @@ public class CheckWars : MonoBehaviour {
                        {
                        });
 
-		SelectedEvent();
+		if (playerID == -1) {
+			SelectedEvent();
+		}
 
 		if (PlayerPrefs.GetInt ("tutorial") == 0) {
 			helpPanel.SetActive(true);
@@ -1451,13 +1453,12 @@ public class CheckWars : MonoBehaviour {
 		PlayerPrefs.SetInt ("tutorial", 1);
 		
 		for (int i = 0; i < theWorld.Length; i++) {
-			theWorld [i].StartSimulation ();
 			if (theWorld[i].isPlayerCountry) {
 				playerID = i;
 			}
 		}
 		
-		Invoke ("DelayedStart", 0.5f);
+		CountrySelected ();
 	}
 
 	public void ShowPolitics() {
@@ -1683,7 +1684,7 @@ public class CheckWars : MonoBehaviour {
 						for (int e = 0; e < theWorld.Length; e ++) {
 
 							if (theWorld[playerID].militaryAlliance.Contains(theWorld[t]) || t == playerID) {
-								if (theWorld[e].people > 0 && theWorld[playerID].power / distanceMatrix[t,e] > 2.5f && !theWorld[playerID].militaryAlliance.Contains(theWorld[e])) {
+								if (e != playerID && theWorld[e].people > 0 && theWorld[playerID].power / distanceMatrix[t,e] > 2.5f && !theWorld[playerID].militaryAlliance.Contains(theWorld[e])) {
 									theWorld[e].conquerColor = true;
 									theWorld[e].conquerable = true;
 								} 

@@ -17,9 +17,7 @@ public class MasterPoints : MonoBehaviour {
 		if(masterPoints<0){
 			masterPoints=0;
 		}
-		if(masterPoints==0){
-			startBtn.interactable=false;
-		}
+		startBtn.interactable=masterPoints>0;
 		display.text=masterPoints.ToString();
 	
 	}
