@@ -702,8 +702,8 @@ public class Country : MonoBehaviour {
 	{
 
 
-		int targeta = GameObject.Find ("Countries").GetComponent<CheckWars> ().targetAction;
-		if(targeta == 0){
+		int targetAction = GameObject.Find ("Countries").GetComponent<CheckWars> ().targetAction;
+		if(targetAction == 0){
 			if(!infoDisplay.activeSelf && !GameObject.Find("Countries").GetComponent<CheckWars>().nameEnterShown) {
 				infoDisplay.SetActive(true);
 				isShown = true;
@@ -716,46 +716,46 @@ public class Country : MonoBehaviour {
 			}
 		}
 		if (!isPlayerCountry && people>0) {
-			if(targeta == 1){
+			if(targetAction == 1){
 				GameObject.Find("Countries").GetComponent<CheckWars>().NukeCountry (this, null);
 			}
-			if(targeta == 2){
+			if(targetAction == 2){
 				GameObject.Find("Countries").GetComponent<CheckWars>().StartWar ((Country)null, this);
 			}
-			if(targeta == 3){
+			if(targetAction == 3){
 				GameObject.Find("Countries").GetComponent<CheckWars>().Diplomacy (this);
 			}
-			if(targeta == 4){
+			if(targetAction == 4){
 				GameObject.Find("Countries").GetComponent<CheckWars>().StartManeuver (this);
 			}
-			if(targeta == 5){
+			if(targetAction == 5){
 				GameObject.Find("Countries").GetComponent<CheckWars>().BlameCountry (this);
 			}
-			if(targeta == 6){
+			if(targetAction == 6){
 				GameObject.Find("Countries").GetComponent<CheckWars>().PlanetaryLaser (this);
 			}
-			if(targeta == 7){
+			if(targetAction == 7){
 				GameObject.Find("Countries").GetComponent<CheckWars>().InfectCountry (this);
 			}
-			if(targeta == 8){
+			if(targetAction == 8){
 				GameObject.Find("Countries").GetComponent<CheckWars>().ZombieBomber (this);
 			}
-			if(targeta == 9){
+			if(targetAction == 9){
 				GameObject.Find("Countries").GetComponent<CheckWars>().SpreadDisease (this);
 			}
-			if (targeta == 10) {
+			if (targetAction == 10) {
 				GameObject.Find ("Countries").GetComponent<CheckWars> ().H2OBomb (this);
 			}
-			if (targeta == 11) {
+			if (targetAction == 11) {
 				GameObject.Find ("Countries").GetComponent<CheckWars> ().Guerilla (this);
 			}
-			if (targeta == 12) {
+			if (targetAction == 12) {
 				GameObject.Find ("Countries").GetComponent<CheckWars> ().Deterrence (this);
 			}
-			if (targeta == 13) {
+			if (targetAction == 13) {
 				GameObject.Find ("Countries").GetComponent<CheckWars> ().OpenBorders (this);
 			}
-			if (targeta == 14) {
+			if (targetAction == 14) {
 				GameObject.Find ("Countries").GetComponent<CheckWars> ().ChangeCountry (this);
 			}
 		}

@@ -286,10 +286,10 @@ public class CheckWars : MonoBehaviour {
 
 		countryRank = new int[worldObject.transform.childCount];
 
-		int ac0 = 0;
-		foreach (Transform ac1 in worldObject.transform) {
-			theWorld[ac0] = ac1.GetComponent<Country>();
-			ac0++; 
+		int index = 0;
+		foreach (Transform child in worldObject.transform) {
+			theWorld[index] = child.GetComponent<Country>();
+			index++; 
 		}
 		SortWorldByID();
 
@@ -298,12 +298,12 @@ public class CheckWars : MonoBehaviour {
 				distanceMatrix[t,e] = Vector3.Distance(theWorld[t].gameObject.transform.position, theWorld[e].gameObject.transform.position);
 				
 				// divide by size (approx)
-				float utmp = theWorld[t].GetComponent<RectTransform>().sizeDelta.x * theWorld[t].GetComponent<RectTransform>().sizeDelta.y;
-				utmp += theWorld[e].GetComponent<RectTransform>().sizeDelta.x * theWorld[e].GetComponent<RectTransform>().sizeDelta.y;
-				utmp = Mathf.Pow(utmp,0.2f);
-				utmp = utmp/7.0f;
+				float sizeFactor = theWorld[t].GetComponent<RectTransform>().sizeDelta.x * theWorld[t].GetComponent<RectTransform>().sizeDelta.y;
+				sizeFactor += theWorld[e].GetComponent<RectTransform>().sizeDelta.x * theWorld[e].GetComponent<RectTransform>().sizeDelta.y;
+				sizeFactor = Mathf.Pow(sizeFactor,0.2f);
+				sizeFactor = sizeFactor/7.0f;
 				
-				distanceMatrix[t,e] = distanceMatrix[t,e]/utmp;
+				distanceMatrix[t,e] = distanceMatrix[t,e]/sizeFactor;
 				
 				relations[t,e] = 0;
 				supporting[t,e] = false;
@@ -483,32 +483,32 @@ public class CheckWars : MonoBehaviour {
 			playerScore += 200;
 			break;
 		}
-		int s = playerScore;
+		int difScore = playerScore;
 
 		long enemies = 0;
 
-		int losses = 0;
+		int survScore = 0;
 		long popscore = 0;
-		long p = 0;
-		long cm = 0;
+		long enemyScore = 0;
+		long compScore = 0;
 
 
 		// Scenario 2 - empire sizes count
 		if (scenario == 2) {
 			popscore = playerEmpire;
-			losses = UnityEngine.Mathf.RoundToInt(playerEmpire / 7000000);
-			playerScore += losses;
+			survScore = UnityEngine.Mathf.RoundToInt(playerEmpire / 7000000);
+			playerScore += survScore;
 
 			enemies = AIEmpire;
-			p = -1 * UnityEngine.Mathf.RoundToInt(AIEmpire / 7000000);
-			playerScore += (int) p;
+			enemyScore = -1 * UnityEngine.Mathf.RoundToInt(AIEmpire / 7000000);
+			playerScore += (int) enemyScore;
 		} else {
 
 			popscore = 100 * theWorld [playerID].people / theWorld [playerID].startPeople;
 			popscore = UnityEngine.Mathf.RoundToInt (popscore);
 			popscore = UnityEngine.Mathf.RoundToInt (UnityEngine.Mathf.Min (popscore, 100));
 			playerScore += UnityEngine.Mathf.RoundToInt (5 * popscore);
-			losses = playerScore - s;
+			survScore = playerScore - difScore;
 
 			for (int i = 0; i < theWorld.Length; i++) {
 				if (theWorld [i].people > 0 && i != playerID) {
@@ -522,7 +522,7 @@ public class CheckWars : MonoBehaviour {
 			playerScore = 50;
 		}
 
-		cm = playerScore - losses - s;
+		compScore = playerScore - survScore - difScore;
 
 		peaceImg.SetActive(true);
 
@@ -580,7 +580,7 @@ public class CheckWars : MonoBehaviour {
 		Analytics.CustomEvent ("gameWon", new Dictionary<string, object>
                        {
                        });
-		peaceImg.GetComponent<PeacePanel> ().ShowResults (theWorld [playerID].name, theWorld[playerID].difficulty, s, popscore, losses, enemies, (int)cm, playerScore);
+		peaceImg.GetComponent<PeacePanel> ().ShowResults (theWorld [playerID].name, theWorld[playerID].difficulty, difScore, popscore, survScore, enemies, (int)compScore, playerScore);
 		gameWon = true;
 
 		ResetStuff();
@@ -1924,12 +1924,12 @@ public class CheckWars : MonoBehaviour {
 	}
 
 	void StartWar( Country attacker, Country defender, bool endless) {
-		bool eeebee = false;
+		bool byPlayer = false;
 		if (attacker == null) {
 			selectTargetTxt.SetActive(false);
 			attacker = theWorld[playerID];
 			targetAction = 0;
-			eeebee = true;
+			byPlayer = true;
 			if (attacker.ID == playerID || defender.ID == playerID) {
 				scrollTextObj.GetComponent<ScrollText> ().AttachText (attacker.name + " declares war on " + defender.name + ".", true);
 			} else {
@@ -1968,7 +1968,7 @@ public class CheckWars : MonoBehaviour {
 		GameObject g = new GameObject("Line");
 		
 		AttackLine line = g.AddComponent<AttackLine>();
-		if (!eeebee) {
+		if (!byPlayer) {
 			if (endless) {
 				// practically endless
 				line.DrawLine(attacker, defender, UnityEngine.Random.Range(50, 99999));

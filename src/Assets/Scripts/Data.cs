@@ -63,16 +63,16 @@ public class Data {
 
 	public void Load(){
 
-		string myColor = string.Empty;
+		string encodedData = string.Empty;
 		if(Application.isWebPlayer){
-			myColor=PlayerPrefs.GetString("data");
+			encodedData=PlayerPrefs.GetString("data");
 		} else {
 			StreamReader sr = new StreamReader(Application.persistentDataPath+"/save");
-			myColor= sr.ReadToEnd();
+			encodedData= sr.ReadToEnd();
 			sr.Close();
 		}
 		
-		byte[] bytesToDecode= System.Convert.FromBase64String(myColor);
+		byte[] bytesToDecode= System.Convert.FromBase64String(encodedData);
 
 		BinaryFormatter bf = new BinaryFormatter();
 		bf.Binder = new SaveDataBinder();
@@ -135,13 +135,13 @@ public class Data {
 		BinaryFormatter bf = new BinaryFormatter();
 		MemoryStream ms = new MemoryStream();
 		bf.Serialize(ms, this);
-		string myColor = System.Convert.ToBase64String(ms.GetBuffer());
+		string encodedData = System.Convert.ToBase64String(ms.GetBuffer());
 		
 		if(Application.isWebPlayer){
-			PlayerPrefs.SetString("data",myColor);
+			PlayerPrefs.SetString("data",encodedData);
 		}else {
 			using(StreamWriter sw = new StreamWriter(Application.persistentDataPath+"/save")){
-				sw.Write(myColor);
+				sw.Write(encodedData);
 			}
 		}
 	}
