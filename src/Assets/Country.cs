@@ -263,7 +263,7 @@ public class Country : MonoBehaviour {
 			happiness = happiness + happinessTrend;
 			happiness = capVal (happiness);
 
-			wealthdistTrend = (float)Random.Range (-0.001f, 0.001f);
+			wealthdistTrend = Random.Range (-0.001f, 0.001f);
 			wealthdist = wealthdist + wealthdistTrend;
 			wealthdist = capVal (wealthdist, 50f, -50f);
 			birthRate = birthRate + Mathf.RoundToInt (people * Random.Range (-.00001f, .000011f));
@@ -720,7 +720,7 @@ public class Country : MonoBehaviour {
 				GameObject.Find("Countries").GetComponent<CheckWars>().NukeCountry (this, null);
 			}
 			if(targetAction == 2){
-				GameObject.Find("Countries").GetComponent<CheckWars>().StartWar ((Country)null, this);
+				GameObject.Find("Countries").GetComponent<CheckWars>().StartWar (null, this);
 			}
 			if(targetAction == 3){
 				GameObject.Find("Countries").GetComponent<CheckWars>().Diplomacy (this);

@@ -9,7 +9,7 @@ public class FixWindow : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		float ratio = (1.1f*((float)Screen.width/(float)Screen.height))/(1.3333334f);
+		float ratio = (1.1f*((float)Screen.width/(float)Screen.height))/(4f/3f);
 		RectTransform rect =gameObject.GetComponent<RectTransform>();
 		Vector2 myVector = new Vector2(rect.sizeDelta.x,460f/ratio);
 		rect.sizeDelta=myVector;
