@@ -1,4 +1,4 @@
-// The world map's jobs: open, look, pick and start, the world running, downfall, peace, save and resume.
+// The world map: open, look, pick and start, the world running, downfall, peace, save and resume.
 using System.IO;
 using System.Linq;
 using UnityEngine;

@@ -1,4 +1,4 @@
-// The main menu's jobs: the menu, the lodge, the scenario screen, donations; and the helpers on both scenes.
+// The main menu: the menu, the lodge, the scenario screen, donations; and the helpers on both scenes.
 using Soomla.Store;
 using UnityEngine;
 using UnityEngine.UI;
